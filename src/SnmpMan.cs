@@ -100,7 +100,7 @@ namespace SnmpLib
                 info.nBPS = nBPS/1024;
                 // Idle 30 gives a load of 70; a missing idle value shows as 100.
                 info.nCPU = 100 - nCPU;
-                info.nHDD = 0;
+                info.nHDD = nTotalSize != 0 ? ((nTotalSize - nFreeSize) * 100.0) / nTotalSize : 0;
                 info.nTotalSize = nTotalSize;
                 info.nFreeSize = nFreeSize;
                 info.nVER = conn.m_nVersion;
