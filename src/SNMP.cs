@@ -129,26 +129,28 @@ namespace SnmpLib
             packet[packetLength++] = 0x05;      // store type NULL
             packet[packetLength++] = 0x00;      // length 0;
 
-            Socket mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            // One-second receive timeout; with a timeout each failed query costs about a second.
-            mySocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 1000);
-            // host must be a literal IPv4 address; IPAddress.Parse does not resolve names.
-            IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(host), 161);
-            EndPoint ep = endPoint;
-            mySocket.SendTo(packet, length, SocketFlags.None, endPoint); // send to 161 port ( snmp agent )
-            try
+            using (Socket mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
             {
-                mySocket.ReceiveFrom(packet, ref ep);	// receive snmp agent
-            }
-            catch (SocketException)
-            {
-                packet[0] = 0xFF;
-            }
-            // The buffer, which may now hold the reply, goes to the agent a second time before
-            // returning.
-            mySocket.SendTo(packet, length, SocketFlags.None, endPoint);	// send the packet once more
+                // One-second receive timeout; with a timeout each failed query costs about a second.
+                mySocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 1000);
+                // host must be a literal IPv4 address; IPAddress.Parse does not resolve names.
+                IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(host), 161);
+                EndPoint ep = endPoint;
+                mySocket.SendTo(packet, length, SocketFlags.None, endPoint); // send to 161 port ( snmp agent )
+                try
+                {
+                    mySocket.ReceiveFrom(packet, ref ep);	// receive snmp agent
+                }
+                catch (SocketException)
+                {
+                    packet[0] = 0xFF;
+                }
+                // The buffer, which may now hold the reply, goes to the agent a second time before
+                // returning.
+                mySocket.SendTo(packet, length, SocketFlags.None, endPoint);	// send the packet once more
 
-            return packet;
+                return packet;
+            }
         }
 
         /// <summary>
@@ -176,7 +178,7 @@ namespace SnmpLib
                 mibint = Convert.ToInt16(mibin[count]);
                 if (mibint > 128 && count + 1 < mibin.Length)
                 {
-                    mibint = (mibint / 128) * 128 + Convert.ToInt16(mibin[count + 1]);
+                    mibint = (mibint - 128) * 128 + Convert.ToInt16(mibin[count + 1]);
                     count += 1;
                 }
                 sResult = sResult + '.' + mibint;

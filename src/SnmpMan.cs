@@ -169,12 +169,12 @@ namespace SnmpLib
                     result = Encoding.ASCII.GetString(response, offset, len);
                     break;
                 case SNMP_DATATYPE.OBJECT_IDENTIFIER:
-                    // The first OID byte 0x2B encodes "1.3" and is skipped by the 43 check below.
+                    // The first OID byte 0x2B encodes "1.3" and is skipped by the offset check below.
                     result = "1.3";
                     int oid = 0;
                     for (int count = offset; count < offset + len; count++)
                     {
-                        if (response[count] != 43)
+                        if (count != offset)
                         {
                             // Bytes with the high bit set continue a base-128 arc. Example: 0x9B
                             // 0x7E gives (27<<7)+126 = 3582.
@@ -189,7 +189,7 @@ namespace SnmpLib
                     }
                     break;
                 case SNMP_DATATYPE.COUNTER:
-                    int ptres = 0;
+                    uint ptres = 0;
                     for (; len > 0; len--)
                     {
                         ptres = (ptres << 8) + response[offset++];

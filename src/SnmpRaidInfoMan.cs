@@ -61,7 +61,7 @@ namespace SnmpLib
                     int oid = 0;
                     for (int count = offset; count < offset + len; count++)
                     {
-                        if (response[count] != 43)
+                        if (count != offset)
                         {
                             if (response[count] > 127)
                             { oid = (oid << 7) + (response[count] & 127); }
@@ -74,7 +74,7 @@ namespace SnmpLib
                     }
                     break;
                 case SNMP_DATATYPE.COUNTER:
-                    int ptres = 0;
+                    uint ptres = 0;
                     for (; len > 0; len--)
                     {
                         ptres = (ptres << 8) + response[offset++];
@@ -277,11 +277,13 @@ namespace SnmpLib
                 #endregion
 
                 #region Get Virtual Disk Info
-                // Virtual device ID to drive group index; Add throws on a duplicate ID, which
-                // makes the whole method return null.
+                // Virtual device ID to drive group index; a spanned drive has a span row in each of
+                // its groups and is put in the group of its first one.
                 Dictionary<int, int> dicVirtualDiskToDiskGroup = new Dictionary<int, int>();
 
-                for (int i = 0; i < nVD; i++)
+                // A drive has at most one span row per group, so the span table has at most
+                // nVD * nDiskGroup rows; a row that is not there is skipped below.
+                for (int i = 0; i < nVD * nDiskGroup; i++)
                 {
                     int nDiskGroupVirtualDeviceID = -1;
                     int nDiskGroupArrayRef = -1;
@@ -300,7 +302,7 @@ namespace SnmpLib
 
                     // Only pairs where both values were read are recorded; -1 marks a missing
                     // value.
-                    if (nDiskGroupVirtualDeviceID >= 0 && nDiskGroupArrayRef >= 0)
+                    if (nDiskGroupVirtualDeviceID >= 0 && nDiskGroupArrayRef >= 0 && !dicVirtualDiskToDiskGroup.ContainsKey(nDiskGroupVirtualDeviceID))
                     {
                         dicVirtualDiskToDiskGroup.Add(nDiskGroupVirtualDeviceID, nDiskGroupArrayRef);
                     }

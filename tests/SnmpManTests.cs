@@ -1,6 +1,10 @@
 using System.IO;
+using System.Linq;
 using SnmpLib;
 using Xunit;
+
+// The socket count below must not see the other class's queries.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace SnmpLib.Tests
 {
@@ -12,8 +16,10 @@ namespace SnmpLib.Tests
         [Fact]
         public void RunSnmp_DefaultVersion_ReadsLocalAgentInV2c()
         {
+            int nSockets = OpenSockets();
             DeviceSnmpInfo info = new SnmpMan().RunSnmp("127.0.0.1");
 
+            Assert.Equal(nSockets, OpenSockets());
             Assert.NotNull(info);
             Assert.Equal(1, info.nVER);
             Assert.Equal(new DriveInfo("/").TotalSize / 1024, info.nTotalSize);
@@ -38,6 +44,11 @@ namespace SnmpLib.Tests
         public void RunSnmp_NoAgentOrNoIPv4Literal_GivesNull(string sHost)
         {
             Assert.Null(new SnmpMan().RunSnmp(sHost));
+        }
+
+        private static int OpenSockets()
+        {
+            return Directory.GetFiles("/proc/self/fd").Count(fd => new FileInfo(fd).LinkTarget?.StartsWith("socket:") == true);
         }
     }
 }

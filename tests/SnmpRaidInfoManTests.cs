@@ -32,7 +32,8 @@ namespace SnmpLib.Tests
                 pd => { Assert.Equal(2, pd.m_nSlotNumber); Assert.Equal(INTEL_RAID_PHYSICAL_STATUS.ONLINE, pd.m_nStatus); },
                 pd => { Assert.Equal(3, pd.m_nSlotNumber); Assert.Equal(INTEL_RAID_PHYSICAL_STATUS.ONLINE, pd.m_nStatus); });
 
-            // Span rows put virtual drive 1 in group 0 and virtual drive 0 in group 1.
+            // Span rows put virtual drive 1, a RAID 10 over both groups, in group 0, its first span,
+            // and virtual drive 0, whose row comes after those two, in group 1.
             VirtualDiskInfo vd0 = Assert.Single(lstDriveGroup[0].m_lstVirtualDisk);
             Assert.Equal(1, vd0.m_nTargetID);
             Assert.Equal(INTEL_RAID_VIRTUAL_STATUS.DEGRADED, vd0.m_nStatus);
