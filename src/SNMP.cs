@@ -123,7 +123,7 @@ namespace SnmpLib
             // byte.
             for (int i = 2; i < mib_len; i++)       // packet's data contain understand-able mib values
             {
-                packet[packetLength++] = Convert.ToByte(oid[i]);
+                packet[packetLength++] = oid[i];
             }
 
             packet[packetLength++] = 0x05;      // store type NULL
@@ -175,10 +175,10 @@ namespace SnmpLib
             int mibint;
             for (int count = i; count < i + bytesleft && count < mibin.Length; count++)
             {
-                mibint = Convert.ToInt16(mibin[count]);
+                mibint = mibin[count];
                 if (mibint > 128 && count + 1 < mibin.Length)
                 {
-                    mibint = (mibint - 128) * 128 + Convert.ToInt16(mibin[count + 1]);
+                    mibint = (mibint - 128) * 128 + mibin[count + 1];
                     count += 1;
                 }
                 sResult = sResult + '.' + mibint;

@@ -55,7 +55,7 @@ namespace SnmpLib
         public DeviceSnmpInfo RunSnmp(string sHost, int nCurrSnmpVer = 1)
         {
             string sCommunity = "public";
-            SNMP conn = new SNMP((byte)(nCurrSnmpVer==1 ? SNMP.VER2 : SNMP.VER1));
+            SNMP conn = new SNMP(nCurrSnmpVer==1 ? SNMP.VER2 : SNMP.VER1);
 
             // SYS_NAME serves as a reachability probe; null means no usable response and triggers
             // the version retry.
@@ -66,7 +66,7 @@ namespace SnmpLib
             {
                 // Only the version byte changes; the same connection object is reused, so the
                 // version that answered is reported in nVER.
-                conn.m_nVersion = (byte)(nCurrSnmpVer == 1 ? SNMP.VER1 : SNMP.VER2);
+                conn.m_nVersion = nCurrSnmpVer == 1 ? SNMP.VER1 : SNMP.VER2;
                 sModelName = SnmpGet2(conn, sHost, sCommunity, "SYS_NAME", null);
 
                 if (sModelName == null) // 두 버전 모두 접근 불가
@@ -129,7 +129,7 @@ namespace SnmpLib
             }
 
             // Byte 6 is the community length in a response that mirrors the request header.
-            int len1 = Convert.ToInt16(response[6]);
+            int len1 = response[6];
             // Each bounds check keeps the next fixed-offset read inside the buffer; a short or
             // malformed reply yields "" instead of an exception.
             if (23 + len1 >= response.Length)
@@ -137,14 +137,14 @@ namespace SnmpLib
                 return result;
             }
             // Length byte of the returned OID; the value's type and length follow right after it.
-            int len2 = Convert.ToInt16(response[23 + len1]);
+            int len2 = response[23 + len1];
             if (25 + len1 + len2 >= response.Length)
             {
                 return result;
             }
 
-            int type = Convert.ToInt16(response[24 + len1 + len2]);
-            int len = Convert.ToInt16(response[25 + len1 + len2]);
+            int type = response[24 + len1 + len2];
+            int len = response[25 + len1 + len2];
 
             int offset = 26 + len1 + len2;
 

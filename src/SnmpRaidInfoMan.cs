@@ -22,19 +22,19 @@ namespace SnmpLib
                 return result;
             }
 
-            int len1 = Convert.ToInt16(response[6]);
+            int len1 = response[6];
             if (23 + len1 >= response.Length)
             {
                 return result;
             }
-            int len2 = Convert.ToInt16(response[23 + len1]);
+            int len2 = response[23 + len1];
             if (25 + len1 + len2 >= response.Length)
             {
                 return result;
             }
 
-            int type = Convert.ToInt16(response[24 + len1 + len2]);
-            int len = Convert.ToInt16(response[25 + len1 + len2]);
+            int type = response[24 + len1 + len2];
+            int len = response[25 + len1 + len2];
 
             int offset = 26 + len1 + len2;
 
