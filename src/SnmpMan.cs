@@ -107,7 +107,7 @@ namespace SnmpLib
 
                 return info;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }
@@ -266,7 +266,7 @@ namespace SnmpLib
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
             return sResult;

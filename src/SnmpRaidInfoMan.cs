@@ -112,7 +112,7 @@ namespace SnmpLib
                     sResult = ResponseParser(result);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
             return sResult;
@@ -351,7 +351,7 @@ namespace SnmpLib
 
                 return lstDriveGroup;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }
