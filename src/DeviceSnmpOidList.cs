@@ -65,7 +65,7 @@ namespace SnmpLib
         /// <summary>
         /// Ends with a trailing dot so the entries below can append the next arc directly.
         /// </summary>
-        public static string COMMON                 = "1.3.6.1" + DeviceSnmpOidList.DOT + "4.1" + DeviceSnmpOidList.DOT + "3582" + DeviceSnmpOidList.DOT + "4" + DeviceSnmpOidList.DOT + "1" + DeviceSnmpOidList.DOT + "4" + DeviceSnmpOidList.DOT;
+        public static string COMMON                 = DeviceSnmpOidList.COMMON + DeviceSnmpOidList.DOT + "4.1" + DeviceSnmpOidList.DOT + "3582" + DeviceSnmpOidList.DOT + "4" + DeviceSnmpOidList.DOT + "1" + DeviceSnmpOidList.DOT + "4" + DeviceSnmpOidList.DOT;
 
         /// <summary>
         /// Count of drive groups; GetIntelRaidInfo loops 0..count-1 and appends that index to the
