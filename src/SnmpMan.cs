@@ -129,24 +129,24 @@ namespace SnmpLib
             }
 
             // Byte 6 is the community length in a response that mirrors the request header.
-            int len1 = response[6];
+            int communityLen = response[6];
             // Each bounds check keeps the next fixed-offset read inside the buffer; a short or
             // malformed reply yields "" instead of an exception.
-            if (23 + len1 >= response.Length)
+            if (23 + communityLen >= response.Length)
             {
                 return result;
             }
             // Length byte of the returned OID; the value's type and length follow right after it.
-            int len2 = response[23 + len1];
-            if (25 + len1 + len2 >= response.Length)
+            int oidLen = response[23 + communityLen];
+            if (25 + communityLen + oidLen >= response.Length)
             {
                 return result;
             }
 
-            int type = response[24 + len1 + len2];
-            int len = response[25 + len1 + len2];
+            int type = response[24 + communityLen + oidLen];
+            int len = response[25 + communityLen + oidLen];
 
-            int offset = 26 + len1 + len2;
+            int offset = 26 + communityLen + oidLen;
 
             if (offset + len > response.Length)
             {
@@ -189,12 +189,12 @@ namespace SnmpLib
                     }
                     break;
                 case SNMP_DATATYPE.COUNTER:
-                    uint ptres = 0;
+                    uint counter = 0;
                     for (; len > 0; len--)
                     {
-                        ptres = (ptres << 8) + response[offset++];
+                        counter = (counter << 8) + response[offset++];
                     }
-                    result = Convert.ToString(ptres);
+                    result = Convert.ToString(counter);
                     break;
                 case SNMP_DATATYPE.UNSIGNED:
                     int uires = 0;

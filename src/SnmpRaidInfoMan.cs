@@ -22,21 +22,21 @@ namespace SnmpLib
                 return result;
             }
 
-            int len1 = response[6];
-            if (23 + len1 >= response.Length)
+            int communityLen = response[6];
+            if (23 + communityLen >= response.Length)
             {
                 return result;
             }
-            int len2 = response[23 + len1];
-            if (25 + len1 + len2 >= response.Length)
+            int oidLen = response[23 + communityLen];
+            if (25 + communityLen + oidLen >= response.Length)
             {
                 return result;
             }
 
-            int type = response[24 + len1 + len2];
-            int len = response[25 + len1 + len2];
+            int type = response[24 + communityLen + oidLen];
+            int len = response[25 + communityLen + oidLen];
 
-            int offset = 26 + len1 + len2;
+            int offset = 26 + communityLen + oidLen;
 
             if (offset + len > response.Length)
             {
@@ -74,12 +74,12 @@ namespace SnmpLib
                     }
                     break;
                 case SNMP_DATATYPE.COUNTER:
-                    uint ptres = 0;
+                    uint counter = 0;
                     for (; len > 0; len--)
                     {
-                        ptres = (ptres << 8) + response[offset++];
+                        counter = (counter << 8) + response[offset++];
                     }
-                    result = Convert.ToString(ptres);
+                    result = Convert.ToString(counter);
                     break;
                 case SNMP_DATATYPE.UNSIGNED:
                     int uires = 0;
